@@ -382,8 +382,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
     public void BindReport(int challanID)
     {
-        divCustom.Controls.Clear();
-
         string strTestType = "";
         string strcno = "";
         string strgiven = "";
@@ -463,6 +461,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                         strIteamName = Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemNm"]);
 
                     }
+                    strSampledesc = Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemDescription"]);
                     HtmlTable protable = new HtmlTable();
 
                     if (Convert.ToString(chalanitem.Tables[0].Rows[k]["Status"]) == "Tested")
@@ -1959,8 +1958,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
     }
     public void BindSampleCustomReport(int challanID)
     {
-
-        divCustom.Controls.Clear();
 
         string strRemark = "";
         string strcno = "";
