@@ -60,7 +60,7 @@ namespace SqlServerStandIn
             return inner;
         }
 
-        public static string Translate(string sql)
+        private static string Translate(string sql)
         {
             sql = Convert106.Replace(sql, "DATE_FORMAT($1, '%d %b %Y')");
             sql = TopOfSplit.Replace(sql, "select split.item from json_table(concat('[\"', replace($2, '$3', '\",\"'), '\"]'), '$$[*]'"
