@@ -12,7 +12,7 @@ INSERT INTO tbCustMaster (CustID, CustNm, CustAddress) VALUES
 
 INSERT INTO tbChallanMaster (ChallanID, CustID, ChallanDate, Cust_ChallanNo, Cust_ChallanDate) VALUES
     (1, 1, '2026-08-03', 'FAB/101', '2026-08-01'),
-    (2, 2, '2026-08-10', 'NWF/55', '2026-08-08'),
+    (2, 2, '2026-08-10 11:30', 'NWF/55', '2026-08-08'),
     (3, 1, '2026-08-20', 'FAB/117', '2026-08-19');
 
 INSERT INTO tbSpecification (SpecID, SpecNm) VALUES

@@ -165,7 +165,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         if (fromdate != "" && todate != "")
         {
-            strsql = strsql + " and ChallanDate >='" + fromdate + "' and ChallanDate <='" + todate.ToString() + "'";
+            strsql = strsql + " and ChallanDate >='" + fromdate + "' and ChallanDate <='" + Convert.ToDateTime(todate).AddDays(1).ToString() + "'";
         }
 
         if (custid != 0)
@@ -297,7 +297,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         if (fromdate != "" && todate != "")
         {
-            strsql = strsql + " and ChallanDate >='" + fromdate + "' and ChallanDate <='" + todate.ToString() + "'";
+            strsql = strsql + " and ChallanDate >='" + fromdate + "' and ChallanDate <='" + Convert.ToDateTime(todate).AddDays(1).ToString() + "'";
         }
 
         if (custid != 0)
@@ -1227,7 +1227,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         if (fromdate != "" && todate != "")
         {
-            strsql = strsql + " and ChallanDate >='" + fromdate + "' and ChallanDate <='" + todate.ToString() + "'";
+            strsql = strsql + " and ChallanDate >='" + fromdate + "' and ChallanDate <='" + Convert.ToDateTime(todate).AddDays(1).ToString() + "'";
         }
 
         if (custid != 0)

@@ -64,17 +64,23 @@ public class ReportPageTests
         Assert.Contains("Chromium (Cr) | % | 17.20 | 17.35 | 16.500   To   18.500", rows);
         Assert.Contains("Certificate No: | CH-1002 | Date: | 13-Aug-2026", rows);
         Assert.DoesNotContain(rows, row => row.StartsWith("Certificate No: | CH-1003"));
+
+        // The end date takes in the challans received during that day.
+        await site.Get("ChemicalReport.aspx?" + Query("FromDate=10-Aug-2026&ToDate=10-Aug-2026"));
+        await site.ChooseCustomReport(Query("FromDate=10-Aug-2026&ToDate=10-Aug-2026"));
+        Assert.Contains("Certificate No: | CH-1002 | Date: | 13-Aug-2026", site.Rows());
     }
 
     [Theory]
-    [InlineData("officer", "officer123", "1003", true, false, false)]
-    [InlineData("tester", "tester123", "1003", false, false, true)]
-    [InlineData("staff", "staff123", "1001", true, true, true)]
+    [InlineData("officer", "officer123", "SampleNo=1003", true, false, false)]
+    [InlineData("tester", "tester123", "SampleNo=1003", false, false, true)]
+    [InlineData("staff", "staff123", "SampleNo=1001", true, true, true)]
+    [InlineData("staff", "staff123", "FromDate=10-Aug-2026&ToDate=10-Aug-2026", true, true, true)]
     public async Task RolesSeeTheCustomChoiceThePrintButtonAndTheRemarkAsTheItemsAllow(
-        string user, string password, string sampleNo, bool customChoice, bool print, bool remarkReadOnly)
+        string user, string password, string filter, bool customChoice, bool print, bool remarkReadOnly)
     {
         var site = await Site.SignIn(user, password);
-        await site.Get("ChemicalReport.aspx?" + Query("SampleNo=" + sampleNo));
+        await site.Get("ChemicalReport.aspx?" + Query(filter));
         Assert.Equal(customChoice, site.Shows("rdbtnCustomReport"));
         Assert.Equal(print, site.Shows("btnPrint"));
         Assert.Equal(remarkReadOnly, site.Html.Contains("disabled=\"disabled\""));
