@@ -418,7 +418,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         }
 
         int itemid = 0;
-        string strIteamName = "";
+        string strItemName = "";
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(15);
 
@@ -439,32 +439,32 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         dbobj.dbManager.AddParameters(13, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
         dbobj.dbManager.AddParameters(14, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
 
-        DataSet chalanitem = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
+        DataSet challanitem = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
         dbobj.dbManager.Close();
         dbobj.dbManager.Dispose();
 
-        if (chalanitem.Tables.Count > 0)
+        if (challanitem.Tables.Count > 0)
         {
-            if (chalanitem.Tables[0].Rows.Count > 0)
+            if (challanitem.Tables[0].Rows.Count > 0)
             {
-                for (int k = 0; k < chalanitem.Tables[0].Rows.Count; k++)
+                for (int k = 0; k < challanitem.Tables[0].Rows.Count; k++)
                 {
                     string reportdate = "";
 
-                    if (Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemID"]) != "")
+                    if (Convert.ToString(challanitem.Tables[0].Rows[k]["ItemID"]) != "")
                     {
-                        itemid = Convert.ToInt32(chalanitem.Tables[0].Rows[k]["ItemID"]);
+                        itemid = Convert.ToInt32(challanitem.Tables[0].Rows[k]["ItemID"]);
                     }
 
-                    if (Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemNm"]) != "")
+                    if (Convert.ToString(challanitem.Tables[0].Rows[k]["ItemNm"]) != "")
                     {
-                        strIteamName = Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemNm"]);
+                        strItemName = Convert.ToString(challanitem.Tables[0].Rows[k]["ItemNm"]);
 
                     }
-                    strSampledesc = Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemDescription"]);
+                    strSampledesc = Convert.ToString(challanitem.Tables[0].Rows[k]["ItemDescription"]);
                     HtmlTable protable = new HtmlTable();
 
-                    if (Convert.ToString(chalanitem.Tables[0].Rows[k]["Status"]) == "Tested")
+                    if (Convert.ToString(challanitem.Tables[0].Rows[k]["Status"]) == "Tested")
                     {
                         if (Testedflag == false)
                         {
@@ -533,7 +533,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     htmlTDPanel = new HtmlTableCell();
                     htmlTDPanel.Width = "25%";
                     htmlTDPanel.Align = "left";
-                    htmlTDPanel.InnerHtml = strIteamName;
+                    htmlTDPanel.InnerHtml = strItemName;
                     htmlTDPanel.Style.Add("font-weight", "bold");
                     htmlTDPanel.Attributes.Add("class", "myReportFont");
                     htmlTR.Controls.Add(htmlTDPanel);
@@ -875,7 +875,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                         celltest = new HtmlTableCell();
                                         celltest.Attributes.Add("class", "myReportFont");
                                         celltest.Align = "center";
-                                        celltest.InnerHtml = "<b>" + strIteamName + "-" + j.ToString() + "</b>";
+                                        celltest.InnerHtml = "<b>" + strItemName + "-" + j.ToString() + "</b>";
                                         rowtest.Controls.Add(celltest);
                                     }
 
@@ -946,35 +946,35 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                         dbobj.dbManager.AddParameters(9, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
                                         dbobj.dbManager.AddParameters(10, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
 
-                                        DataSet paradetsil = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
+                                        DataSet paradetail = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
                                         dbobj.dbManager.Close();
                                         dbobj.dbManager.Dispose();
 
 
 
 
-                                        if (paradetsil.Tables.Count > 0)
+                                        if (paradetail.Tables.Count > 0)
                                         {
-                                            if (paradetsil.Tables[0].Rows.Count > 0)
+                                            if (paradetail.Tables[0].Rows.Count > 0)
                                             {
 
-                                                for (int m = 0; m < paradetsil.Tables[0].Rows.Count; m++)
+                                                for (int m = 0; m < paradetail.Tables[0].Rows.Count; m++)
                                                 {
-                                                    if (Convert.ToInt32(testpara.Tables[0].Rows[j]["ParaID"]) == Convert.ToInt32(paradetsil.Tables[0].Rows[m]["ParaID"]))
+                                                    if (Convert.ToInt32(testpara.Tables[0].Rows[j]["ParaID"]) == Convert.ToInt32(paradetail.Tables[0].Rows[m]["ParaID"]))
                                                     {
                                                         celltest1 = new HtmlTableCell();
                                                         celltest1.Attributes.Add("class", "myReportFont");
                                                         celltest1.Align = "right";
 
 
-                                                        if (Convert.ToString(paradetsil.Tables[0].Rows[m]["ParaDataType"]) != "")
+                                                        if (Convert.ToString(paradetail.Tables[0].Rows[m]["ParaDataType"]) != "")
                                                         {
                                                             // Numeric parameters are shown as decimal values
-                                                            if (Convert.ToString(paradetsil.Tables[0].Rows[m]["ParaDataType"]) == "1")
+                                                            if (Convert.ToString(paradetail.Tables[0].Rows[m]["ParaDataType"]) == "1")
                                                             {
-                                                                if (Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]) != "")
+                                                                if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                                 {
-                                                                    celltest1.InnerHtml = Convert.ToDecimal(paradetsil.Tables[0].Rows[m]["Result"]).ToString();
+                                                                    celltest1.InnerHtml = Convert.ToDecimal(paradetail.Tables[0].Rows[m]["Result"]).ToString();
                                                                 }
                                                                 else
                                                                 {
@@ -983,9 +983,9 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                                             }
                                                             else
                                                             {
-                                                                if (Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]) != "")
+                                                                if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                                 {
-                                                                    celltest1.InnerHtml = Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]).ToString();
+                                                                    celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]).ToString();
                                                                 }
                                                                 else
                                                                 {
@@ -997,9 +997,9 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                                         }
                                                         else
                                                         {
-                                                            if (Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]) != "")
+                                                            if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                             {
-                                                                celltest1.InnerHtml = Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]).ToString();
+                                                                celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]).ToString();
                                                             }
                                                             else
                                                             {
@@ -1495,7 +1495,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         }
 
         int itemid = 0;
-        string strIteamName = "";
+        string strItemName = "";
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(15);
 
@@ -1516,30 +1516,30 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         dbobj.dbManager.AddParameters(13, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
         dbobj.dbManager.AddParameters(14, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
 
-        DataSet chalanitem = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
+        DataSet challanitem = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
         dbobj.dbManager.Close();
         dbobj.dbManager.Dispose();
 
-        if (chalanitem.Tables.Count > 0)
+        if (challanitem.Tables.Count > 0)
         {
-            if (chalanitem.Tables[0].Rows.Count > 0)
+            if (challanitem.Tables[0].Rows.Count > 0)
             {
-                for (int k = 0; k < chalanitem.Tables[0].Rows.Count; k++)
+                for (int k = 0; k < challanitem.Tables[0].Rows.Count; k++)
                 {
-                    if (Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemID"]) != "")
+                    if (Convert.ToString(challanitem.Tables[0].Rows[k]["ItemID"]) != "")
                     {
-                        itemid = Convert.ToInt32(chalanitem.Tables[0].Rows[k]["ItemID"]);
+                        itemid = Convert.ToInt32(challanitem.Tables[0].Rows[k]["ItemID"]);
                     }
 
-                    if (Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemNm"]) != "")
+                    if (Convert.ToString(challanitem.Tables[0].Rows[k]["ItemNm"]) != "")
                     {
-                        strIteamName = Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemNm"]);
+                        strItemName = Convert.ToString(challanitem.Tables[0].Rows[k]["ItemNm"]);
 
                     }
 
-                    if (Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemDescription"]) != "")
+                    if (Convert.ToString(challanitem.Tables[0].Rows[k]["ItemDescription"]) != "")
                     {
-                        strSampledesc = Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemDescription"]);
+                        strSampledesc = Convert.ToString(challanitem.Tables[0].Rows[k]["ItemDescription"]);
                     }
 
                     HtmlTable protable = new HtmlTable();
@@ -1558,7 +1558,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     htmlTR.Controls.Add(htmlTDPanel);
 
                     htmlTDPanel1.Align = "left";
-                    htmlTDPanel1.InnerHtml = "<b>" + strIteamName + "</b>";
+                    htmlTDPanel1.InnerHtml = "<b>" + strItemName + "</b>";
                     htmlTR.Controls.Add(htmlTDPanel1);
                     protable.Controls.Add(htmlTR);
 
@@ -1841,26 +1841,26 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                     dbobj.dbManager.AddParameters(9, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
                                     dbobj.dbManager.AddParameters(10, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
 
-                                    DataSet paradetsil = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
+                                    DataSet paradetail = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
                                     dbobj.dbManager.Close();
                                     dbobj.dbManager.Dispose();
 
-                                    if (paradetsil.Tables.Count > 0)
+                                    if (paradetail.Tables.Count > 0)
                                     {
-                                        if (paradetsil.Tables[0].Rows.Count > 0)
+                                        if (paradetail.Tables[0].Rows.Count > 0)
                                         {
-                                            for (int m = 0; m < paradetsil.Tables[0].Rows.Count; m++)
+                                            for (int m = 0; m < paradetail.Tables[0].Rows.Count; m++)
                                             {
 
-                                                if (Convert.ToInt32(testpara.Tables[0].Rows[j]["ParaID"]) == Convert.ToInt32(paradetsil.Tables[0].Rows[m]["ParaID"]))
+                                                if (Convert.ToInt32(testpara.Tables[0].Rows[j]["ParaID"]) == Convert.ToInt32(paradetail.Tables[0].Rows[m]["ParaID"]))
                                                 {
                                                     celltest1 = new HtmlTableCell();
                                                     celltest1.Attributes.Add("class", "myReportFont");
                                                     celltest1.Align = "center";
 
-                                                    if (Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]) != "")
+                                                    if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                     {
-                                                        celltest1.InnerHtml = Convert.ToDecimal(paradetsil.Tables[0].Rows[m]["Result"]).ToString();
+                                                        celltest1.InnerHtml = Convert.ToDecimal(paradetail.Tables[0].Rows[m]["Result"]).ToString();
                                                     }
                                                     else
                                                     {
@@ -2018,7 +2018,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         dbobj.dbManager.Close();
 
         int itemid = 0;
-        string strIteamName = "";
+        string strItemName = "";
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(15);
 
@@ -2039,33 +2039,33 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         dbobj.dbManager.AddParameters(13, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
         dbobj.dbManager.AddParameters(14, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
 
-        DataSet chalanitem = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
+        DataSet challanitem = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbChallanItem");
         dbobj.dbManager.Close();
         dbobj.dbManager.Dispose();
 
-        if (chalanitem.Tables.Count > 0)
+        if (challanitem.Tables.Count > 0)
         {
-            if (chalanitem.Tables[0].Rows.Count > 0)
+            if (challanitem.Tables[0].Rows.Count > 0)
             {
-                for (int k = 0; k < chalanitem.Tables[0].Rows.Count; k++)
+                for (int k = 0; k < challanitem.Tables[0].Rows.Count; k++)
                 {
                     string reportdate = "";
 
-                    if (Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemID"]) != "")
+                    if (Convert.ToString(challanitem.Tables[0].Rows[k]["ItemID"]) != "")
                     {
-                        itemid = Convert.ToInt32(chalanitem.Tables[0].Rows[k]["ItemID"]);
+                        itemid = Convert.ToInt32(challanitem.Tables[0].Rows[k]["ItemID"]);
                     }
 
-                    if (Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemNm"]) != "")
+                    if (Convert.ToString(challanitem.Tables[0].Rows[k]["ItemNm"]) != "")
                     {
-                        strIteamName = Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemNm"]);
+                        strItemName = Convert.ToString(challanitem.Tables[0].Rows[k]["ItemNm"]);
 
                     }
 
 
-                    if (Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemDescription"]) != "")
+                    if (Convert.ToString(challanitem.Tables[0].Rows[k]["ItemDescription"]) != "")
                     {
-                        strSampledesc = Convert.ToString(chalanitem.Tables[0].Rows[k]["ItemDescription"]);
+                        strSampledesc = Convert.ToString(challanitem.Tables[0].Rows[k]["ItemDescription"]);
 
                     }
                     else
@@ -2116,7 +2116,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
                     celltd1.Align = "left";
                     celltd1.Width = "30%";
-                    celltd1.InnerHtml = strIteamName;
+                    celltd1.InnerHtml = strItemName;
                     celltd1.Style.Add("font-weight", "bold");
                     htmlTR.Controls.Add(celltd1);
                     protable.Controls.Add(htmlTR);
@@ -2332,7 +2332,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                     testmceltd = new HtmlTableCell();
                                     testmceltd.Attributes.Add("class", "myReportFont");
                                     testmceltd.Align = "center";
-                                    testmceltd.InnerHtml = "<b>" + strIteamName + "-" + j.ToString() + "</b>";
+                                    testmceltd.InnerHtml = "<b>" + strItemName + "-" + j.ToString() + "</b>";
                                     testmrowtr.Controls.Add(testmceltd);
                                 }
                                 witaspin1table.Controls.Add(testmrowtr);
@@ -2462,32 +2462,32 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                     dbobj.dbManager.AddParameters(9, "@OutParaID", "inoutparam", ParameterDirection.Output, 150);
                                     dbobj.dbManager.AddParameters(10, "@OutParaTable", "inoutparam", ParameterDirection.Output, 150);
 
-                                    DataSet paradetsil = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
+                                    DataSet paradetail = dbobj.dbManager.ExecuteDataSet(CommandType.StoredProcedure, "sp_tbSampleTestDetails");
                                     dbobj.dbManager.Close();
                                     dbobj.dbManager.Dispose();
 
-                                    if (paradetsil.Tables.Count > 0)
+                                    if (paradetail.Tables.Count > 0)
                                     {
-                                        if (paradetsil.Tables[0].Rows.Count > 0)
+                                        if (paradetail.Tables[0].Rows.Count > 0)
                                         {
-                                            for (int m = 0; m < paradetsil.Tables[0].Rows.Count; m++)
+                                            for (int m = 0; m < paradetail.Tables[0].Rows.Count; m++)
                                             {
-                                                if (Convert.ToInt32(testpara.Tables[0].Rows[j]["ParaID"]) == Convert.ToInt32(paradetsil.Tables[0].Rows[m]["ParaID"]))
+                                                if (Convert.ToInt32(testpara.Tables[0].Rows[j]["ParaID"]) == Convert.ToInt32(paradetail.Tables[0].Rows[m]["ParaID"]))
                                                 {
                                                     celltest1 = new HtmlTableCell();
                                                     celltest1.Attributes.Add("class", "myReportFont");
                                                     celltest1.Align = "right";
 
 
-                                                    if (Convert.ToString(paradetsil.Tables[0].Rows[m]["ParaDataType"]) != "")
+                                                    if (Convert.ToString(paradetail.Tables[0].Rows[m]["ParaDataType"]) != "")
                                                     {
 
                                                         // Numeric parameters are shown as decimal values
-                                                        if (Convert.ToString(paradetsil.Tables[0].Rows[m]["ParaDataType"]) == "1")
+                                                        if (Convert.ToString(paradetail.Tables[0].Rows[m]["ParaDataType"]) == "1")
                                                         {
-                                                            if (Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]) != "")
+                                                            if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                             {
-                                                                celltest1.InnerHtml = Convert.ToDecimal(paradetsil.Tables[0].Rows[m]["Result"]).ToString();
+                                                                celltest1.InnerHtml = Convert.ToDecimal(paradetail.Tables[0].Rows[m]["Result"]).ToString();
                                                             }
                                                             else
                                                             {
@@ -2496,9 +2496,9 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                                         }
                                                         else
                                                         {
-                                                            if (Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]) != "")
+                                                            if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                             {
-                                                                celltest1.InnerHtml = Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]).ToString();
+                                                                celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]).ToString();
                                                             }
                                                             else
                                                             {
@@ -2508,9 +2508,9 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                                     }
                                                     else
                                                     {
-                                                        if (Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]) != "")
+                                                        if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                         {
-                                                            celltest1.InnerHtml = Convert.ToString(paradetsil.Tables[0].Rows[m]["Result"]).ToString();
+                                                            celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]).ToString();
                                                         }
                                                         else
                                                         {
@@ -2762,7 +2762,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         CustomReport();
     }
 
-    public string getReportDate(int ItemID, string strstaus)
+    public string getReportDate(int ItemID, string strstatus)
     {
         string strnm = "";
         dbobj.dbManager.Open();
@@ -2776,7 +2776,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         dbobj.dbManager.AddParameters(6, "@Returnable", "0", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(7, "@Specification", "0", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(8, "@Grade", "", ParameterDirection.Input, 0);
-        dbobj.dbManager.AddParameters(9, "@Status", strstaus, ParameterDirection.Input, 0);
+        dbobj.dbManager.AddParameters(9, "@Status", strstatus, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(10, "@SpecimenID", "0", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(11, "@RegistrationDate", System.DateTime.Now, ParameterDirection.Input, 0);
 
