@@ -141,7 +141,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                      + " inner join  tbChallanMaster tbc on tbc.challanid=tbi.challanid "
                                      + " inner join tbCustMaster tbcust on tbc.CustID=tbcust.CustID left join tbSpecification tbsp on tbi.Specification=tbsp.SpecID "
                                      + " where 1=1 ";
-        DateTime todate12, fromdate12;
+        DateTime todate12;
         if (fromdate != "" && todate != "")
         {
             todate12 = System.DateTime.Now;
@@ -157,10 +157,10 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         if (fromdate == "" && todate != "")
         {
-            fromdate12 = System.DateTime.Now;
-            fromdate12 = Convert.ToDateTime(todate);
-            fromdate12 = fromdate12.AddDays(1);
-            strsql = strsql + " and ChallanDate <='" + fromdate12 + "'";
+            todate12 = System.DateTime.Now;
+            todate12 = Convert.ToDateTime(todate);
+            todate12 = todate12.AddDays(1);
+            strsql = strsql + " and ChallanDate <='" + todate12 + "'";
         }
 
         if (fromdate != "" && todate != "")
@@ -273,7 +273,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                      + " inner join tbCustMaster tbcust on tbcust.CustID= tbch.CustID "
                                      + " where 1=1";
 
-        DateTime todate12, fromdate12;
+        DateTime todate12;
         if (fromdate != "" && todate != "")
         {
             todate12 = System.DateTime.Now;
@@ -289,10 +289,10 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         if (fromdate == "" && todate != "")
         {
-            fromdate12 = System.DateTime.Now;
-            fromdate12 = Convert.ToDateTime(todate);
-            fromdate12 = fromdate12.AddDays(1);
-            strsql = strsql + " and ChallanDate <='" + fromdate12 + "'";
+            todate12 = System.DateTime.Now;
+            todate12 = Convert.ToDateTime(todate);
+            todate12 = todate12.AddDays(1);
+            strsql = strsql + " and ChallanDate <='" + todate12 + "'";
         }
 
         if (fromdate != "" && todate != "")
@@ -1203,7 +1203,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                      + " inner join tbCustMaster tbcust on tbcust.CustID= tbch.CustID "
                                      + " where 1=1";
 
-        DateTime todate12, fromdate12;
+        DateTime todate12;
         if (fromdate != "" && todate != "")
         {
             todate12 = System.DateTime.Now;
@@ -1219,10 +1219,10 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         if (fromdate == "" && todate != "")
         {
-            fromdate12 = System.DateTime.Now;
-            fromdate12 = Convert.ToDateTime(todate);
-            fromdate12 = fromdate12.AddDays(1);
-            strsql = strsql + " and ChallanDate <='" + fromdate12 + "'";
+            todate12 = System.DateTime.Now;
+            todate12 = Convert.ToDateTime(todate);
+            todate12 = todate12.AddDays(1);
+            strsql = strsql + " and ChallanDate <='" + todate12 + "'";
         }
 
         if (fromdate != "" && todate != "")
@@ -1402,7 +1402,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
     public string getTesterName(int testid, int testtypeid)
     {
-        string testtestername = "";
+        string testername = "";
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(12);
 
@@ -1425,18 +1425,18 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         {
             if (Convert.ToString(dbobj.dbManager.DataReader["UserNm"].ToString()) != "")
             {
-                testtestername = Convert.ToString(dbobj.dbManager.DataReader["UserNm"].ToString());
+                testername = Convert.ToString(dbobj.dbManager.DataReader["UserNm"].ToString());
             }
         }
 
         dbobj.dbManager.Close();
         dbobj.dbManager.Dispose();
-        return testtestername;
+        return testername;
     }
 
     public string getTestRemark(int testid, int testtypeid)
     {
-        string testtestername = "";
+        string testremark = "";
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(12);
 
@@ -1459,13 +1459,13 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         {
             if (Convert.ToString(dbobj.dbManager.DataReader["Remark"].ToString()) != "")
             {
-                testtestername = Convert.ToString(dbobj.dbManager.DataReader["Remark"].ToString());
+                testremark = Convert.ToString(dbobj.dbManager.DataReader["Remark"].ToString());
             }
         }
 
         dbobj.dbManager.Close();
         dbobj.dbManager.Dispose();
-        return testtestername;
+        return testremark;
     }
 
 
@@ -1473,7 +1473,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
     {
 
         string strcno = "";
-        string strgiven = "";
+        string strchallandate = "";
         string strSampledesc = "";
 
 
@@ -1490,7 +1490,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
             }
             if (Convert.ToString(dbobj.dbManager.DataReader["ChallanDate"]) != "")
             {
-                strgiven = Convert.ToString(dbobj.dbManager.DataReader["ChallanDate"]);
+                strchallandate = Convert.ToString(dbobj.dbManager.DataReader["ChallanDate"]);
             }
         }
 
@@ -1616,7 +1616,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     htmlTDPanel.InnerHtml = "<b>Date:</b>";
                     htmlTR.Controls.Add(htmlTDPanel);
                     htmlTDPanel1.Align = "left";
-                    htmlTDPanel1.InnerHtml = "<b>" + strgiven + "</b>";
+                    htmlTDPanel1.InnerHtml = "<b>" + strchallandate + "</b>";
                     htmlTR.Controls.Add(htmlTDPanel1);
 
                     protable.Controls.Add(htmlTR);
@@ -1961,7 +1961,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         string strRemark = "";
         string strcno = "";
-        string strgiven = "";
+        string strchallandate = "";
         string stCustomernm = "";
         string CustomerAddress = "";
         string strSampledesc = "";
@@ -1983,7 +1983,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
             }
             if (Convert.ToString(dbobj.dbManager.DataReader["Cust_Challandate"]) != "")
             {
-                strgiven = Convert.ToString(dbobj.dbManager.DataReader["Cust_Challandate"]);
+                strchallandate = Convert.ToString(dbobj.dbManager.DataReader["Cust_Challandate"]);
             }
             if (Convert.ToString(dbobj.dbManager.DataReader["CustNm"]) != "")
             {
@@ -2184,7 +2184,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     htmlTDPanel.Width = "10%";
                     htmlTR.Controls.Add(htmlTDPanel);
                     celltd1.Align = "left";
-                    celltd1.InnerHtml = strgiven;
+                    celltd1.InnerHtml = strchallandate;
                     htmlTR.Controls.Add(celltd1);
                     protable.Controls.Add(htmlTR);
 
@@ -2263,7 +2263,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     // OpenNewTable(3) - Test Remark
                     HtmlTableRow testmrowtr = new HtmlTableRow();
                     HtmlTableCell testmceltd = new HtmlTableCell();
-                    HtmlTable witaspin1table = new HtmlTable();
+                    HtmlTable paratable = new HtmlTable();
 
                     if (testdetails.Tables.Count > 0)
                     {
@@ -2310,9 +2310,9 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                 testmrowtr = new HtmlTableRow();
                                 testmceltd = new HtmlTableCell();
                                 testmceltd.Attributes.Add("class", "myReportFont");
-                                witaspin1table = new HtmlTable();
-                                witaspin1table.Style.Add("border-collapse", "collapse");
-                                witaspin1table.Width = "100%";
+                                paratable = new HtmlTable();
+                                paratable.Style.Add("border-collapse", "collapse");
+                                paratable.Width = "100%";
                                 testmceltd.InnerHtml = "<b>Lab Ref : -> </b>";
                                 testmceltd.Attributes.Add("class", "myReportFont");
                                 testmceltd.Width = "25%";
@@ -2325,7 +2325,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
                                 testmceltd.InnerHtml = "<b>&nbsp;</b>";
                                 testmrowtr.Controls.Add(testmceltd);
-                                witaspin1table.Controls.Add(testmrowtr);
+                                paratable.Controls.Add(testmrowtr);
 
                                 for (int j = 1; j <= qty; j++)
                                 {
@@ -2335,7 +2335,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                     testmceltd.InnerHtml = "<b>" + strItemName + "-" + j.ToString() + "</b>";
                                     testmrowtr.Controls.Add(testmceltd);
                                 }
-                                witaspin1table.Controls.Add(testmrowtr);
+                                paratable.Controls.Add(testmrowtr);
 
                                 if (getAtleastOneNumericParaDataType(testtypeid) != 0)
                                 {
@@ -2355,7 +2355,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                     testmrowtr.Controls.Add(testmceltd);
 
                                 }
-                                witaspin1table.Controls.Add(testmrowtr);
+                                paratable.Controls.Add(testmrowtr);
 
                                 testmrowtr = new HtmlTableRow();
                                 testmceltd = new HtmlTableCell();
@@ -2519,8 +2519,8 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                                     }
                                                     rowtest.Controls.Add(celltest1);
                                                 }
-                                                witaspin1table.Controls.Add(rowtest);
-                                                testmceltd.Controls.Add(witaspin1table);
+                                                paratable.Controls.Add(rowtest);
+                                                testmceltd.Controls.Add(paratable);
                                                 testmrowtr.Controls.Add(testmceltd);
                                                 protable.Controls.Add(testmrowtr);
                                             }
@@ -2580,8 +2580,8 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                         celltest1.InnerHtml = "&nbsp;";
                                     }
                                     rowtest.Controls.Add(celltest1);
-                                    witaspin1table.Controls.Add(rowtest);
-                                    testmceltd.Controls.Add(witaspin1table);
+                                    paratable.Controls.Add(rowtest);
+                                    testmceltd.Controls.Add(paratable);
                                     testmrowtr.Controls.Add(testmceltd);
                                 }
                                 protable.Controls.Add(testmrowtr);
