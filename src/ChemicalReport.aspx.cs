@@ -144,7 +144,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         DateTime todate12;
         if (fromdate != "" && todate != "")
         {
-            todate12 = System.DateTime.Now;
             todate12 = Convert.ToDateTime(todate);
             todate12 = todate12.AddDays(1);
             strsql = strsql + " and ChallanDate >='" + fromdate + "' and ChallanDate <='" + todate12.ToString() + "'";
@@ -157,7 +156,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         if (fromdate == "" && todate != "")
         {
-            todate12 = System.DateTime.Now;
             todate12 = Convert.ToDateTime(todate);
             todate12 = todate12.AddDays(1);
             strsql = strsql + " and ChallanDate <='" + todate12 + "'";
@@ -266,7 +264,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
     public void InternalReport()
     {
-        DataView dv = new DataView();
         string strsql = "select distinct(tbch.ChallanID),Cust_Challanno,REPLACE(CONVERT(VARCHAR(11), ChallanDate, 106), ' ', '-')as  fChallanDate "
                                      + " from tbChallanMaster tbch "
                                      + " inner join tbChallanItem tbi on tbi.challanid=tbch.challanid"
@@ -276,7 +273,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         DateTime todate12;
         if (fromdate != "" && todate != "")
         {
-            todate12 = System.DateTime.Now;
             todate12 = Convert.ToDateTime(todate);
             todate12 = todate12.AddDays(1);
             strsql = strsql + " and ChallanDate >='" + fromdate + "' and ChallanDate <='" + todate12.ToString() + "'";
@@ -289,7 +285,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         if (fromdate == "" && todate != "")
         {
-            todate12 = System.DateTime.Now;
             todate12 = Convert.ToDateTime(todate);
             todate12 = todate12.AddDays(1);
             strsql = strsql + " and ChallanDate <='" + todate12 + "'";
@@ -798,7 +793,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                     HtmlTableCell celltest = new HtmlTableCell();
                                     HtmlTableCell celltest1 = new HtmlTableCell();
 
-                                    DataSet testtype = new DataSet();
 
                                     //set tr for test type
                                     rowtestm = new HtmlTableRow();
@@ -1196,7 +1190,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
     public void CustomReport()
     {
 
-        DataView dv = new DataView();
         string strsql = "select distinct(tbch.ChallanID),Cust_Challanno,REPLACE(CONVERT(VARCHAR(11), ChallanDate, 106), ' ', '-')as  fChallanDate "
                                      + " from tbChallanMaster tbch "
                                      + " inner join tbChallanItem tbi on tbi.challanid=tbch.challanid"
@@ -1206,7 +1199,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         DateTime todate12;
         if (fromdate != "" && todate != "")
         {
-            todate12 = System.DateTime.Now;
             todate12 = Convert.ToDateTime(todate);
             todate12 = todate12.AddDays(1);
             strsql = strsql + " and ChallanDate >='" + fromdate + "' and ChallanDate <='" + todate12.ToString() + "'";
@@ -1219,7 +1211,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         if (fromdate == "" && todate != "")
         {
-            todate12 = System.DateTime.Now;
             todate12 = Convert.ToDateTime(todate);
             todate12 = todate12.AddDays(1);
             strsql = strsql + " and ChallanDate <='" + todate12 + "'";
@@ -1665,7 +1656,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     HtmlTableCell celltest = new HtmlTableCell();
                     HtmlTableCell celltest1 = new HtmlTableCell();
 
-                    DataSet test = new DataSet();
 
                     dbobj.dbManager.Open();
                     dbobj.dbManager.CreateParameters(11);
@@ -2238,7 +2228,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     HtmlTableCell celltest = new HtmlTableCell();
                     HtmlTableCell celltest1 = new HtmlTableCell();
 
-                    DataSet test = new DataSet();
 
                     dbobj.dbManager.Open();
                     dbobj.dbManager.CreateParameters(11);
