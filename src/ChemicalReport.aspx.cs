@@ -547,7 +547,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     DateTime dt = System.DateTime.Now;
                     if (reportdate == "")
                     {
-                        htmlTDPanel.InnerHtml = Convert.ToString(dt.ToString("dd-MMM-yyyy"));
+                        htmlTDPanel.InnerHtml = dt.ToString("dd-MMM-yyyy");
                     }
                     else
                     {
@@ -769,7 +769,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                     {
                                         testmethod = getTestMethod(testid, testtypeid);
                                     }
-                                    qty = Convert.ToInt32(getQuantity(itemid, testtypeid));
+                                    qty = getQuantity(itemid, testtypeid);
 
                                     strRemark = getTestRemark(testid, testtypeid);
 
@@ -929,7 +929,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
                                         dbobj.dbManager.AddParameters(0, "@flag", 11, ParameterDirection.Input, 0);
                                         dbobj.dbManager.AddParameters(1, "@TestID", "0", ParameterDirection.Input, 0);
-                                        dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(itemid), ParameterDirection.Input, 0);
+                                        dbobj.dbManager.AddParameters(2, "@ItemID", itemid, ParameterDirection.Input, 0);
                                         dbobj.dbManager.AddParameters(3, "@ParaID", Convert.ToInt32(testpara.Tables[0].Rows[j]["ParaID"]), ParameterDirection.Input, 0);
                                         dbobj.dbManager.AddParameters(4, "@TestTypeID", testtypeid, ParameterDirection.Input, 0);
                                         dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", ParameterDirection.Input, 0);
@@ -979,7 +979,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                                             {
                                                                 if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                                 {
-                                                                    celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]).ToString();
+                                                                    celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]);
                                                                 }
                                                                 else
                                                                 {
@@ -993,7 +993,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                                         {
                                                             if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                             {
-                                                                celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]).ToString();
+                                                                celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]);
                                                             }
                                                             else
                                                             {
@@ -1316,7 +1316,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         dbobj.dbManager.AddParameters(0, "@flag", 3, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(1, "@TestID", 00, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(2, "@TestedDate", System.DateTime.Now, ParameterDirection.Input, 0);
-        dbobj.dbManager.AddParameters(3, "@ItemID", Convert.ToInt32(ItemID), ParameterDirection.Input, 0);
+        dbobj.dbManager.AddParameters(3, "@ItemID", ItemID, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(4, "@Result", "", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(5, "@Remark", "", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(6, "@Assignedto", 00, ParameterDirection.Input, 0);
@@ -1329,9 +1329,9 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbSampleTest");
 
-        if (Convert.ToString(dbobj.dbManager.Parameters[9].Value.ToString().Trim()) == "1")
+        if (dbobj.dbManager.Parameters[9].Value.ToString().Trim() == "1")
         {
-            if (Convert.ToString(dbobj.dbManager.Parameters[10].Value.ToString().Trim()) != "")
+            if (dbobj.dbManager.Parameters[10].Value.ToString().Trim() != "")
             {
                 TestID = Convert.ToInt32(dbobj.dbManager.Parameters[10].Value.ToString().Trim());
             }
@@ -1346,7 +1346,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
             dbobj.dbManager.AddParameters(0, "@flag", 3, ParameterDirection.Input, 0);
             dbobj.dbManager.AddParameters(1, "@TestID", TestID, ParameterDirection.Input, 0);
-            dbobj.dbManager.AddParameters(2, "@TestTypeID", Convert.ToInt32(testtypeid), ParameterDirection.Input, 0);
+            dbobj.dbManager.AddParameters(2, "@TestTypeID", testtypeid, ParameterDirection.Input, 0);
             dbobj.dbManager.AddParameters(3, "@Quantity", 00, ParameterDirection.Input, 0);
 
             dbobj.dbManager.AddParameters(4, "@ResultId", 00, ParameterDirection.Output, 0);
@@ -1367,8 +1367,8 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         dbobj.dbManager.AddParameters(0, "@flag", 3, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(1, "@TestMethodID", "0", ParameterDirection.Input, 0);
-        dbobj.dbManager.AddParameters(2, "@TestID", Convert.ToInt32(testid), ParameterDirection.Input, 0);
-        dbobj.dbManager.AddParameters(3, "@TestTypeId", Convert.ToInt32(testtypeid), ParameterDirection.Input, 0);
+        dbobj.dbManager.AddParameters(2, "@TestID", testid, ParameterDirection.Input, 0);
+        dbobj.dbManager.AddParameters(3, "@TestTypeId", testtypeid, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(4, "@Remark", "Satisfactory", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(5, "@UserID", "0", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(6, "@Observation", "--", ParameterDirection.Input, 0);
@@ -1382,7 +1382,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         dbobj.dbManager.ExecuteReader(CommandType.StoredProcedure, "sp_tbTestMethod");
         while (dbobj.dbManager.DataReader.Read())
         {
-            testmethodname = Convert.ToString(dbobj.dbManager.DataReader["TestMethodNm"].ToString());
+            testmethodname = dbobj.dbManager.DataReader["TestMethodNm"].ToString();
         }
 
         dbobj.dbManager.Close();
@@ -1399,8 +1399,8 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         dbobj.dbManager.AddParameters(0, "@flag", 7, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(1, "@TestMethodID", "0", ParameterDirection.Input, 0);
-        dbobj.dbManager.AddParameters(2, "@TestID", Convert.ToInt32(testid), ParameterDirection.Input, 0);
-        dbobj.dbManager.AddParameters(3, "@TestTypeId", Convert.ToInt32(testtypeid), ParameterDirection.Input, 0);
+        dbobj.dbManager.AddParameters(2, "@TestID", testid, ParameterDirection.Input, 0);
+        dbobj.dbManager.AddParameters(3, "@TestTypeId", testtypeid, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(4, "@Remark", "Satisfactory", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(5, "@UserID", "0", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(6, "@Observation", "--", ParameterDirection.Input, 0);
@@ -1414,9 +1414,9 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         dbobj.dbManager.ExecuteReader(CommandType.StoredProcedure, "sp_tbTestMethod");
         while (dbobj.dbManager.DataReader.Read())
         {
-            if (Convert.ToString(dbobj.dbManager.DataReader["UserNm"].ToString()) != "")
+            if (dbobj.dbManager.DataReader["UserNm"].ToString() != "")
             {
-                testername = Convert.ToString(dbobj.dbManager.DataReader["UserNm"].ToString());
+                testername = dbobj.dbManager.DataReader["UserNm"].ToString();
             }
         }
 
@@ -1433,8 +1433,8 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
         dbobj.dbManager.AddParameters(0, "@flag", 7, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(1, "@TestMethodID", "0", ParameterDirection.Input, 0);
-        dbobj.dbManager.AddParameters(2, "@TestID", Convert.ToInt32(testid), ParameterDirection.Input, 0);
-        dbobj.dbManager.AddParameters(3, "@TestTypeId", Convert.ToInt32(testtypeid), ParameterDirection.Input, 0);
+        dbobj.dbManager.AddParameters(2, "@TestID", testid, ParameterDirection.Input, 0);
+        dbobj.dbManager.AddParameters(3, "@TestTypeId", testtypeid, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(4, "@Remark", "Satisfactory", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(5, "@UserID", "0", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(6, "@Observation", "--", ParameterDirection.Input, 0);
@@ -1448,9 +1448,9 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         dbobj.dbManager.ExecuteReader(CommandType.StoredProcedure, "sp_tbTestMethod");
         while (dbobj.dbManager.DataReader.Read())
         {
-            if (Convert.ToString(dbobj.dbManager.DataReader["Remark"].ToString()) != "")
+            if (dbobj.dbManager.DataReader["Remark"].ToString() != "")
             {
-                testremark = Convert.ToString(dbobj.dbManager.DataReader["Remark"].ToString());
+                testremark = dbobj.dbManager.DataReader["Remark"].ToString();
             }
         }
 
@@ -1566,7 +1566,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     DateTime dt = System.DateTime.Now;
 
                     htmlTDPanel1.Style.Add("font-weight", "bold");
-                    htmlTDPanel1.InnerHtml = "</b>" + Convert.ToString(dt.ToString("dd-MMM-yyyy")) + "</b>";
+                    htmlTDPanel1.InnerHtml = "</b>" + dt.ToString("dd-MMM-yyyy") + "</b>";
 
                     htmlTR.Controls.Add(htmlTDPanel1);
                     protable.Controls.Add(htmlTR);
@@ -1662,7 +1662,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
                     dbobj.dbManager.AddParameters(0, "@flag", 12, ParameterDirection.Input, 0);
                     dbobj.dbManager.AddParameters(1, "@TestID", "0", ParameterDirection.Input, 0);
-                    dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(itemid), ParameterDirection.Input, 0);
+                    dbobj.dbManager.AddParameters(2, "@ItemID", itemid, ParameterDirection.Input, 0);
                     dbobj.dbManager.AddParameters(3, "@ParaID", "0", ParameterDirection.Input, 0);
                     dbobj.dbManager.AddParameters(4, "@TestTypeID", "0", ParameterDirection.Input, 0);
                     dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", ParameterDirection.Input, 0);
@@ -1700,7 +1700,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                 {
                                     testtypeid = Convert.ToInt32(testdetails.Tables[0].Rows[i]["TestTypeID"]);
                                 }
-                                qty = Convert.ToInt32(getQuantity(itemid, testtypeid));
+                                qty = getQuantity(itemid, testtypeid);
 
                                 #region test Method
 
@@ -1820,7 +1820,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
                                     dbobj.dbManager.AddParameters(0, "@flag", 11, ParameterDirection.Input, 0);
                                     dbobj.dbManager.AddParameters(1, "@TestID", "0", ParameterDirection.Input, 0);
-                                    dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(itemid), ParameterDirection.Input, 0);
+                                    dbobj.dbManager.AddParameters(2, "@ItemID", itemid, ParameterDirection.Input, 0);
                                     dbobj.dbManager.AddParameters(3, "@ParaID", Convert.ToInt32(testpara.Tables[0].Rows[j]["ParaID"]), ParameterDirection.Input, 0);
                                     dbobj.dbManager.AddParameters(4, "@TestTypeID", testtypeid, ParameterDirection.Input, 0);
                                     dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", ParameterDirection.Input, 0);
@@ -2125,7 +2125,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     celltd1.Style.Add("font-weight", "bold");
                     if (reportdate == "")
                     {
-                        celltd1.InnerHtml = Convert.ToString(dt.ToString("dd-MMM-yyyy"));
+                        celltd1.InnerHtml = dt.ToString("dd-MMM-yyyy");
                     }
                     else
                     {
@@ -2234,7 +2234,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
                     dbobj.dbManager.AddParameters(0, "@flag", 12, ParameterDirection.Input, 0);
                     dbobj.dbManager.AddParameters(1, "@TestID", "0", ParameterDirection.Input, 0);
-                    dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(itemid), ParameterDirection.Input, 0);
+                    dbobj.dbManager.AddParameters(2, "@ItemID", itemid, ParameterDirection.Input, 0);
                     dbobj.dbManager.AddParameters(3, "@ParaID", "0", ParameterDirection.Input, 0);
                     dbobj.dbManager.AddParameters(4, "@TestTypeID", "0", ParameterDirection.Input, 0);
                     dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", ParameterDirection.Input, 0);
@@ -2295,7 +2295,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
                                 strRemark = getTestRemark(testid, testtypeid);
 
-                                int qty = Convert.ToInt32(getQuantity(itemid, testtypeid));
+                                int qty = getQuantity(itemid, testtypeid);
                                 testmrowtr = new HtmlTableRow();
                                 testmceltd = new HtmlTableCell();
                                 testmceltd.Attributes.Add("class", "myReportFont");
@@ -2440,7 +2440,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
                                     dbobj.dbManager.AddParameters(0, "@flag", 11, ParameterDirection.Input, 0);
                                     dbobj.dbManager.AddParameters(1, "@TestID", "0", ParameterDirection.Input, 0);
-                                    dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(itemid), ParameterDirection.Input, 0);
+                                    dbobj.dbManager.AddParameters(2, "@ItemID", itemid, ParameterDirection.Input, 0);
                                     dbobj.dbManager.AddParameters(3, "@ParaID", Convert.ToInt32(testpara.Tables[0].Rows[j]["ParaID"]), ParameterDirection.Input, 0);
                                     dbobj.dbManager.AddParameters(4, "@TestTypeID", testtypeid, ParameterDirection.Input, 0);
                                     dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", ParameterDirection.Input, 0);
@@ -2487,7 +2487,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                                         {
                                                             if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                             {
-                                                                celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]).ToString();
+                                                                celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]);
                                                             }
                                                             else
                                                             {
@@ -2499,7 +2499,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                                                     {
                                                         if (Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]) != "")
                                                         {
-                                                            celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]).ToString();
+                                                            celltest1.InnerHtml = Convert.ToString(paradetail.Tables[0].Rows[m]["Result"]);
                                                         }
                                                         else
                                                         {
@@ -2757,7 +2757,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(15);
         dbobj.dbManager.AddParameters(0, "@flag", 24, ParameterDirection.Input, 0);
-        dbobj.dbManager.AddParameters(1, "@ItemID", Convert.ToInt32(ItemID), ParameterDirection.Input, 0);
+        dbobj.dbManager.AddParameters(1, "@ItemID", ItemID, ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(2, "@ChallanID", "0", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(3, "@ItemNm", "", ParameterDirection.Input, 0);
         dbobj.dbManager.AddParameters(4, "@ItemDescription", "", ParameterDirection.Input, 0);
