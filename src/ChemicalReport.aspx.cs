@@ -55,7 +55,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     sampleno = "";
                 }
 
-                if (Convert.ToString(Request.QueryString["Status"]) != "" && Convert.ToString(Request.QueryString["Status"]) != "")
+                if (Convert.ToString(Request.QueryString["Status"]) != "" && Convert.ToString(Request.QueryString["Status"]) != "null")
                 {
                     status = EscapeSqlText(Convert.ToString(Request.QueryString["Status"]));
 
@@ -219,7 +219,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
             }
         }
 
-        if (status != "" && status != "null" && status == "All" && Convert.ToString(Session["UserRole"]) == "Office Staff" && status == "All")
+        if (status != "" && status != "null" && status == "All" && Convert.ToString(Session["UserRole"]) == "Office Staff")
         {
             strsql = strsql + " and (Status='Released'" + " or Status='" + "ReleasedAndPrinted'" + ")";
         }
@@ -1637,7 +1637,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     htmlTR.Controls.Add(htmlTDPanel);
 
                     htmlTDPanel1.Align = "left";
-                    htmlTDPanel1.InnerHtml = "<b>EN-10222-5:1999 Gr.X2CrNiMo17-12-2 (1.4404)</b>"; ;
+                    htmlTDPanel1.InnerHtml = "<b>EN-10222-5:1999 Gr.X2CrNiMo17-12-2 (1.4404)</b>";
                     htmlTDPanel1.ColSpan = 3;
                     htmlTR.Controls.Add(htmlTDPanel1);
                     protable.Controls.Add(htmlTR);
@@ -2067,7 +2067,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     reportdate = getReportDate(itemid, "Released");
 
                     #region Cert Details
-                    // OpenNewTable(3) - Cert Details
                     HtmlTable protable = new HtmlTable();
                     protable.Width = "99%";
                     protable.Style.Add("border-collapse", "collapse");
@@ -2203,7 +2202,7 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     htmlTR.Controls.Add(htmlTDPanel);
 
                     celltd1.Align = "left";
-                    celltd1.InnerHtml = strSpecname ?? "";
+                    celltd1.InnerHtml = strSpecname;
                     celltd1.ColSpan = 3;
                     celltd1.Align = "left";
                     celltd1.InnerHtml = celltd1.InnerHtml + "  Gr. " + strGradecode;
@@ -2216,7 +2215,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
 
                     #region Test Remark
 
-                    // OpenNewTable - Test Remark
                     HtmlTable testmtable = new HtmlTable();
                     testmtable.Style.Add("border-collapse", "collapse");
                     testmtable.Width = "99%";
@@ -2249,7 +2247,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     dbobj.dbManager.Close();
                     dbobj.dbManager.Dispose();
 
-                    // OpenNewTable(3) - Test Remark
                     HtmlTableRow testmrowtr = new HtmlTableRow();
                     HtmlTableCell testmceltd = new HtmlTableCell();
                     HtmlTable paratable = new HtmlTable();
@@ -2605,7 +2602,6 @@ public class MasterForms_ChemicalReport : System.Web.UI.Page
                     #endregion Test Remark
 
                     #region Footer note
-                    // OpenNewTable - Footer Note
                     innertable = new HtmlTable();
                     innertable.Width = "100%";
 
